@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This state behaviour overrides nothing, so it adds no callbacks of its own.
+/// </summary>
+public class None : StateMachineBehaviour
+{
+}
