@@ -94,3 +94,29 @@ public class Enums : MonoBehaviour
         New5 = 1 << 4,
     }
 }
+
+public enum eSpawnProperties
+{
+    RandomBrick,
+    Centered
+}
+
+public enum eSide
+{
+    Left,
+    Right
+}
+
+public enum Swipe
+{
+    None,
+    UpLeft,
+    UpRight,
+    DownLeft,
+    DownRight
+}
+
+public enum DestinationType
+{
+    Position
+}
