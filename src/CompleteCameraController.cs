@@ -24,11 +24,11 @@ public class CompleteCameraController : MonoBehaviour
         int lerp = 15;
 
 
-         // The lerp fraction is 15 times deltaTime and is not clamped. At 60 fps that is 0.25, so
-         // the camera sits a quarter of the way along the offset from the player.
-         float newX = Mathf.Lerp(player.transform.position.x, player.transform.position.x + offset.x, lerp * Time.deltaTime);
-         float newY = Mathf.Lerp(player.transform.position.y, player.transform.position.y + offset.y, lerp * Time.deltaTime);
-         float newZ = Mathf.Lerp(player.transform.position.z, player.transform.position.z + offset.z, lerp * Time.deltaTime);
+         // Eases from where the camera is toward the player plus the offset, 15 times deltaTime of
+         // the way each frame (0.25 at 60 fps).
+         float newX = Mathf.Lerp(transform.position.x, player.transform.position.x + offset.x, lerp * Time.deltaTime);
+         float newY = Mathf.Lerp(transform.position.y, player.transform.position.y + offset.y, lerp * Time.deltaTime);
+         float newZ = Mathf.Lerp(transform.position.z, player.transform.position.z + offset.z, lerp * Time.deltaTime);
          transform.position = new Vector3(newX,newY, newZ);
     }
 }

@@ -55,12 +55,16 @@ public static class ExtensionMethods
         }
     }
 
+    /// <summary>
+    /// Sets the object and its children, not their children: a dialog under the message box canvas
+    /// keeps its own texts and buttons active, so showing the dialog shows them.
+    /// </summary>
     public static void SetActiveRecursivelyF(this GameObject i_GameObject, bool i_Active = true)
     {
         i_GameObject.SetActive(i_Active);
         foreach (Transform child in i_GameObject.transform)
         {
-            child.gameObject.SetActiveRecursivelyF(i_Active);
+            child.gameObject.SetActive(i_Active);
         }
     }
 
