@@ -146,6 +146,8 @@ public static class Scenes
 
         SocialManager socialManager = managers.AddComponent<SocialManager>();
         GameObject signIn = create("SignIn", managers);
+        // The play-service sign-in is shown on Android.
+        signIn.AddComponent<PlatformEnabler>().Android = true;
         socialManager.ImageSignedIn = image("ImageSignedIn", signIn).gameObject;
         socialManager.ImageSignedOut = image("ImageSignedOut", signIn).gameObject;
 
@@ -292,8 +294,8 @@ public static class Scenes
 
         CameraAdjuster slowDown = add<CameraAdjuster>("CameraAdjusterSlowDown");
         CameraAdjuster speedUp = add<CameraAdjuster>("CameraAdjusterSpeedUp");
-        slowDown.transform.position = new Vector3(1.5f, 0, 0);
-        speedUp.transform.position = new Vector3(-1.5f, 0, 0);
+        slowDown.transform.position = new Vector3(3, 0, 0);
+        speedUp.transform.position = new Vector3(-3, 0, 0);
         foreach (CameraAdjuster adjuster in new[] { slowDown, speedUp })
         {
             adjuster.MySequence = sequence;
@@ -304,6 +306,18 @@ public static class Scenes
         }
 
         speedUp.BoxCollider.enabled = false;
+
+        // Scenery: a fading backdrop drawn in the transparent queue, a sky that stays put while the
+        // level climbs, and a drifting cloud.
+        MeshRenderer backdrop = add<MeshRenderer>("Backdrop");
+        backdrop.sharedMaterial = new Material("Backdrop");
+        backdrop.gameObject.AddComponent<AlphaFader>().Renderer = backdrop;
+        backdrop.gameObject.AddComponent<SetRenderQueue>();
+        add<FreezePosition>("Sky", container);
+        Lerper cloud = add<Lerper>("Cloud");
+        cloud.transform.position = new Vector3(-3, 8, 6);
+        cloud.PointA = new Vector3(2, 0, 0);
+        cloud.PointB = new Vector3(2, 0, 0);
         return ball;
     }
 
@@ -385,7 +399,7 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
         {
             ParticlesScroller scroller = add<ParticlesScroller>("Particles" + i, particles.gameObject);
-            scroller.transform.position = new Vector3(-4 + i * 2, 2, 6);
+            scroller.transform.position = new Vector3(-16 + i * 2, -8, 15);
             scroller.TrailRenderer = scroller.gameObject.AddComponent<TrailRenderer>();
             particles.ParticlesScroller.Add(scroller);
         }

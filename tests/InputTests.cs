@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using Xunit;
+
+public class InputTests : GameTest
+{
+    [Fact]
+    public void APressAndReleaseGiveATapOrTheirDiagonalButNotAtTheTop()
+    {
+        StartGame();
+        List<Swipe> swipes = new List<Swipe>();
+        SwipeManager.Instance.OnSwipeDetected += swipes.Add;
+
+        Tap();
+        Swipe(500, 900, 700, 1100);
+        Swipe(500, 900, 700, 700);
+        Swipe(500, 900, 300, 1100);
+        Swipe(500, 900, 300, 700);
+        Swipe(500, 1800, 300, 1600);
+
+        Assert.Equal(new[] { global::Swipe.None, global::Swipe.UpRight, global::Swipe.DownRight, global::Swipe.UpLeft, global::Swipe.DownLeft }, swipes);
+    }
+
+    [Fact]
+    public void SwipesBecomeDirectionsUnlessThePauseTakesInputAway()
+    {
+        StartGame();
+        List<Enums.eDirection> directions = new List<Enums.eDirection>();
+        SignalProvider.OnInputReceived += directions.Add;
+
+        Tap();
+        Swipe(500, 900, 300, 1100);
+        Swipe(500, 900, 300, 700);
+        Swipe(500, 900, 700, 1100);
+        Swipe(500, 900, 700, 700);
+        Click("Canvas/Pause");
+        Tap();
+        Click("Canvas/PausePanel/Resume");
+        Tap();
+        SignalProvider.OnInputReceived -= directions.Add;
+
+        Assert.Equal(new[] { Enums.eDirection.Jump, Enums.eDirection.Down, Enums.eDirection.Down, Enums.eDirection.Up, Enums.eDirection.Up, Enums.eDirection.Jump }, directions);
+    }
+}
