@@ -286,7 +286,7 @@ public static class Scenes
         Camera camera = add<Camera>("Main Camera");
         camera.tag = Constants.k_CameraTag;
         camera.transform.position = new Vector3(6.1f, 9.5f, -6.1f);
-        camera.transform.rotation = Quaternion.Euler(30, -45, 0);
+        camera.transform.rotation = Quaternion.Euler(new Vector3(30, -45, 0));
         camera.gameObject.AddComponent<CompleteCameraController>().player = ball.gameObject;
         add<GameManager>("GameManager").Camera = camera;
 

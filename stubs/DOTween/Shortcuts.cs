@@ -111,16 +111,13 @@ namespace DG.Tweening
             return jump(i_Target, false, i_EndValue, i_JumpPower, i_NumJumps, i_Duration);
         }
 
-        /// <summary>LocalAxisAdd turns by the given angles about the local axes, from where it starts.</summary>
-        public static Tweener DOLocalRotate(this Transform i_Target, Vector3 i_EndValue, float i_Duration, RotateMode i_Mode = RotateMode.Fast)
+        /// <summary>Turns by the given angles about the local axes, from where it starts (RotateMode.LocalAxisAdd).</summary>
+        public static Tweener DOLocalRotate(this Transform i_Target, Vector3 i_EndValue, float i_Duration, RotateMode i_Mode)
         {
             return new Tweener(i_Target, i_Duration, tweener =>
             {
                 Quaternion start = i_Target.localRotation;
-                Vector3 startEuler = start.eulerAngles;
-                return t => i_Target.localRotation = i_Mode == RotateMode.LocalAxisAdd
-                    ? start * Quaternion.Euler(i_EndValue * t)
-                    : Quaternion.Euler(Vector3.LerpUnclamped(startEuler, i_EndValue, t));
+                return t => i_Target.localRotation = start * Quaternion.Euler(i_EndValue * t);
             });
         }
 

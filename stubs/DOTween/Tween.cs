@@ -33,7 +33,6 @@ namespace DG.Tweening
 
     public enum RotateMode
     {
-        Fast,
         LocalAxisAdd
     }
 
@@ -149,20 +148,10 @@ namespace DG.Tweening
                 return;
             }
 
-            if (i_Complete)
-            {
-                Complete();
-            }
-
             m_Killed = true;
-        }
-
-        public void Complete()
-        {
-            if (!m_Killed && m_Loops >= 0)
+            if (i_Complete && m_Loops >= 0)
             {
                 GoTo(m_Duration * m_Loops);
-                m_Killed = true;
                 m_OnComplete?.Invoke();
             }
         }

@@ -92,7 +92,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         public Rigidbody attachedRigidbody
         {
@@ -388,10 +387,6 @@ namespace UnityEngine
             {
                 i_Uvs.AddRange(uvs);
             }
-        }
-
-        public void RecalculateBounds()
-        {
         }
     }
 

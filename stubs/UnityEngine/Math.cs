@@ -69,17 +69,9 @@ namespace UnityEngine
             z = i_Z;
         }
 
-        public Vector3(float i_X, float i_Y)
-        {
-            x = i_X;
-            y = i_Y;
-            z = 0;
-        }
-
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 up { get { return new Vector3(0, 1, 0); } }
-        public static Vector3 down { get { return new Vector3(0, -1, 0); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
         public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
@@ -220,23 +212,6 @@ namespace UnityEngine
             return AngleAxis(i_Euler.y, Vector3.up) * AngleAxis(i_Euler.x, Vector3.right) * AngleAxis(i_Euler.z, Vector3.forward);
         }
 
-        public static Quaternion Euler(float i_X, float i_Y, float i_Z)
-        {
-            return Euler(new Vector3(i_X, i_Y, i_Z));
-        }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float sinX = 2 * (w * x - y * z);
-                float angleX = Math.Abs(sinX) >= 1 ? Math.Sign(sinX) * 90 : Mathf.Asin(sinX) * Mathf.Rad2Deg;
-                float angleY = (float)Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y)) * Mathf.Rad2Deg;
-                float angleZ = (float)Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z)) * Mathf.Rad2Deg;
-                return new Vector3(Mathf.Repeat(angleX, 360), Mathf.Repeat(angleY, 360), Mathf.Repeat(angleZ, 360));
-            }
-        }
-
         public static Quaternion Inverse(Quaternion i_Q)
         {
             return new Quaternion(-i_Q.x, -i_Q.y, -i_Q.z, i_Q.w);
@@ -275,9 +250,7 @@ namespace UnityEngine
         }
 
         public static Color white { get { return new Color(1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0); } }
         public static Color blue { get { return new Color(0, 0, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
         public static Color Lerp(Color i_A, Color i_B, float i_T)
         {
@@ -448,10 +421,8 @@ namespace UnityEngine
         public static float Sqrt(float i_F) { return (float)Math.Sqrt(i_F); }
         public static float Sin(float i_F) { return (float)Math.Sin(i_F); }
         public static float Cos(float i_F) { return (float)Math.Cos(i_F); }
-        public static float Asin(float i_F) { return (float)Math.Asin(i_F); }
         public static float Abs(float i_F) { return Math.Abs(i_F); }
         public static float Min(float i_A, float i_B) { return Math.Min(i_A, i_B); }
-        public static float Max(float i_A, float i_B) { return Math.Max(i_A, i_B); }
 
         public static float Clamp(float i_Value, float i_Min, float i_Max)
         {

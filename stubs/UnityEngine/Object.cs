@@ -93,7 +93,6 @@ namespace UnityEngine
         internal SceneManagement.Scene m_Scene;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string i_Name = "New Game Object", params Type[] i_Components)
         {
@@ -178,16 +177,6 @@ namespace UnityEngine
 
         public Component AddComponent(Type i_Type)
         {
-            if (i_Type == typeof(RectTransform))
-            {
-                // Unity swaps the Transform for a RectTransform, keeping the hierarchy.
-                Transform old = transform;
-                RectTransform rect = new RectTransform { m_GameObject = this };
-                rect.CopyFrom(old);
-                m_Components[0] = rect;
-                return rect;
-            }
-
             Component component = (Component)Activator.CreateInstance(i_Type, true);
             component.m_GameObject = this;
             Serializer.FillFields(component);
@@ -309,11 +298,6 @@ namespace UnityEngine
             set { m_GameObject.tag = value; }
         }
 
-        public bool CompareTag(string i_Tag)
-        {
-            return m_GameObject.CompareTag(i_Tag);
-        }
-
         public T GetComponent<T>()
         {
             return m_GameObject.GetComponent<T>();
@@ -373,10 +357,6 @@ namespace UnityEngine
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(System.Collections.IEnumerator i_Routine)
-        {
-            return PlayerLoop.StartCoroutine(this, i_Routine);
-        }
     }
 
     public class Transform : Component, IEnumerable<Transform>
@@ -387,20 +367,6 @@ namespace UnityEngine
         public Vector3 localPosition;
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
-
-        internal void CopyFrom(Transform i_Other)
-        {
-            localPosition = i_Other.localPosition;
-            localRotation = i_Other.localRotation;
-            localScale = i_Other.localScale;
-            m_Parent = i_Other.m_Parent;
-            m_Children.AddRange(i_Other.m_Children);
-            m_Children.ForEach(child => child.m_Parent = this);
-            if (m_Parent != null)
-            {
-                m_Parent.m_Children[m_Parent.m_Children.IndexOf(i_Other)] = this;
-            }
-        }
 
         public Transform parent
         {
@@ -416,11 +382,6 @@ namespace UnityEngine
         public int childCount
         {
             get { return m_Children.Count; }
-        }
-
-        public Transform GetChild(int i_Index)
-        {
-            return m_Children[i_Index];
         }
 
         public int GetSiblingIndex()
@@ -463,17 +424,6 @@ namespace UnityEngine
             }
         }
 
-        public Transform Find(string i_Path)
-        {
-            Transform current = this;
-            foreach (string part in i_Path.Split('/'))
-            {
-                current = current?.m_Children.FirstOrDefault(child => child.name == part);
-            }
-
-            return current;
-        }
-
         /// <summary>The product of the scales up the hierarchy; rotation is left out.</summary>
         public Vector3 lossyScale
         {
@@ -484,12 +434,6 @@ namespace UnityEngine
         {
             get { return m_Parent == null ? localRotation : m_Parent.rotation * localRotation; }
             set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
-        }
-
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
         }
 
         public Vector3 position

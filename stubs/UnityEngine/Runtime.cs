@@ -84,26 +84,21 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float timeScale { get; set; } = 1.0f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static int frameCount { get; private set; }
 
         internal static void BeginFrame(float i_DeltaTime)
         {
             unscaledDeltaTime = i_DeltaTime;
-            unscaledTime += i_DeltaTime;
             deltaTime = i_DeltaTime * timeScale;
             time += deltaTime;
-            frameCount++;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = s_FixedAccumulator = 0;
+            time = deltaTime = unscaledDeltaTime = s_FixedAccumulator = 0;
             timeScale = 1.0f;
-            frameCount = 0;
         }
     }
 
@@ -360,11 +355,6 @@ namespace UnityEngine.SceneManagement
         internal static Scene SceneBeingBuilt
         {
             get { return s_SceneBeingBuilt ?? s_ActiveScene; }
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return s_ActiveScene;
         }
 
         /// <summary>Loads on the next frame, as Unity does.</summary>

@@ -57,7 +57,7 @@ namespace UnityEngine.SocialPlatforms.Impl
 {
     public class LocalUser : ILocalUser
     {
-        public string userName { get; private set; } = "Local User";
+        public string userName { get; } = "Local User";
         public bool authenticated { get; private set; }
 
         public void Authenticate(Action<bool> i_Callback)
@@ -69,11 +69,6 @@ namespace UnityEngine.SocialPlatforms.Impl
         public void SetAuthenticated(bool i_Value)
         {
             authenticated = i_Value;
-        }
-
-        public void SetUserName(string i_Name)
-        {
-            userName = i_Name;
         }
     }
 }

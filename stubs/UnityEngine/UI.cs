@@ -80,7 +80,6 @@ namespace UnityEngine.UI
 
     public class Selectable : Behaviour
     {
-        public bool interactable = true;
         public ColorBlock colors = new ColorBlock { normalColor = Color.white };
     }
 
