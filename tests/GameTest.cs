@@ -19,11 +19,16 @@ public abstract class GameTest : IDisposable
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", m_Folder);
-        UnityPlayer.Reset();
-        // A new player run starts with the game's statics as they load.
-        typeof(DontDestroyOnLoad).GetField("s_Created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        newPlayer();
         UnityEngine.Random.InitState(1);
         Scenes.Register();
+    }
+
+    /// <summary>A new player run: no objects, and the game's statics as they load.</summary>
+    private static void newPlayer()
+    {
+        UnityPlayer.Reset();
+        typeof(DontDestroyOnLoad).GetField("s_Created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
     }
 
     public void Dispose()
@@ -53,8 +58,7 @@ public abstract class GameTest : IDisposable
     protected static void Restart()
     {
         UnityPlayer.Quit();
-        UnityPlayer.Reset();
-        typeof(DontDestroyOnLoad).GetField("s_Created", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        newPlayer();
         StartGame();
     }
 
