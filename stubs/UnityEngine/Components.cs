@@ -195,15 +195,10 @@ namespace UnityEngine
 
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-        private static List<T> active<T>() where T : Component
-        {
-            return PlayerLoop.GameObjects.Where(gameObject => gameObject.activeInHierarchy).SelectMany(gameObject => gameObject.GetComponents<T>()).ToList();
-        }
-
         /// <summary>A body that is not kinematic falls by gravity when it uses it, and moves by its velocity.</summary>
         internal static void Simulate(float i_DeltaTime)
         {
-            foreach (Rigidbody body in active<Rigidbody>().Where(body => !body.isKinematic))
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>().Where(body => !body.isKinematic))
             {
                 if (body.useGravity)
                 {
@@ -220,7 +215,7 @@ namespace UnityEngine
         /// </summary>
         internal static void CheckTriggers()
         {
-            List<BoxCollider> colliders = active<BoxCollider>().Where(collider => collider.enabled).ToList();
+            List<BoxCollider> colliders = Object.FindObjectsOfType<BoxCollider>().Where(collider => collider.enabled).ToList();
             List<Bounds> bounds = colliders.Select(collider => collider.bounds).ToList();
             List<bool> hasBody = colliders.Select(collider => collider.attachedRigidbody != null).ToList();
             HashSet<(BoxCollider, BoxCollider)> overlaps = new HashSet<(BoxCollider, BoxCollider)>();
