@@ -231,7 +231,10 @@ public static class Scenes
 
             platform.SpawnsParent = create("Spawns", platform.gameObject).transform;
             platform.SetPlayerParentCollider = add<SetPlayerParentCollider>("PlayerTrigger", platform.gameObject);
-            platform.SetPlayerParentCollider.BoxCollider = box(platform.SetPlayerParentCollider.gameObject, new Vector3(1, 0.2f, k_BrickCount));
+            // The trigger reaches half a unit above the platform's top, so it catches the ball on its
+            // way down before the hop ends; narrow in x, so the ball taking off is clear of the next
+            // platform's trigger and a ramp's double hop passes over the skipped platform.
+            platform.SetPlayerParentCollider.BoxCollider = box(platform.SetPlayerParentCollider.gameObject, new Vector3(0.5f, 0.6f, k_BrickCount), new Vector3(0, 0.2f, 0));
             platform.SetPlayerParentCollider.Platform = platform;
             platformManager.Platforms[i] = platform;
             platformManager.PlatformsOrder.Add(platform);
@@ -249,7 +252,8 @@ public static class Scenes
         for (int i = 0; i < 3; i++)
         {
             spawn<SpikeRow>("SpikeRow" + i, pool, platformManager.SpikeRowList, new Vector3(0.6f, 0.5f, k_BrickCount)).gameObject.AddComponent<KillPlayer>();
-            spawn<Ramp>("Ramp" + i, pool, platformManager.RampList, new Vector3(0.8f, 0.3f, 0.8f));
+            // Half a unit high, so the ball lands in it before the hop ends and the next hop doubles.
+            spawn<Ramp>("Ramp" + i, pool, platformManager.RampList, new Vector3(0.8f, 0.5f, 0.8f));
             spawn<MovingSpike>("MovingSpike" + i, pool, platformManager.MovingSpikeList, new Vector3(0.6f, 0.5f, 0.6f)).gameObject.AddComponent<KillPlayer>();
         }
 

@@ -54,6 +54,13 @@ public abstract class GameTest : IDisposable
         UnityPlayer.Frame(k_Frame);
     }
 
+    /// <summary>Starts as the player does: the Loader scene brings in the Game scene.</summary>
+    protected static void StartFromLoader()
+    {
+        Load(Scenes.k_LoaderScene);
+        Wait(3.0f);
+    }
+
     /// <summary>A player quitting, then starting again with what it saved.</summary>
     protected static void Restart()
     {

@@ -88,7 +88,7 @@ public class RunTests : GameTest
     [Fact]
     public void ARampDoublesTheNextHopInSlowMotion()
     {
-        StartGame();
+        StartFromLoader();
         clearSpawns();
         place<Ramp>(platforms.RampList, 1);
         Tap();
@@ -105,6 +105,26 @@ public class RunTests : GameTest
         Assert.True(slowest < 0.6f);
         Wait(0.5f);
         Assert.Equal(1, Time.timeScale);
+    }
+
+    /// <summary>With nothing left to deal, the ball lives on.</summary>
+    [Fact]
+    public void TheBallKeepsHoppingOnTheMovingStream()
+    {
+        StartFromLoader();
+        clearSpawns();
+        foreach (List<Spawn> pool in new[] { platforms.SpikeList, platforms.SpikeRowList, platforms.MovingSpikeList, platforms.RampList })
+        {
+            pool.Clear();
+        }
+
+        BallPlayer first = ball;
+        Tap();
+        Swipe(600, 900, 300, 700);
+        Wait(5.0f);
+        Assert.True(first != null);
+        Assert.Equal(0, Data.TotalAttemts);
+        Assert.True(Data.Score >= 10);
     }
 
     [Fact]
