@@ -53,11 +53,6 @@ public class NotificationStairz : MonoBehaviour
 {
     private readonly List<DateTime> m_Scheduled = new List<DateTime>();
 
-    public IReadOnlyList<DateTime> Scheduled
-    {
-        get { return m_Scheduled; }
-    }
-
     public void ScheduleGiftNotification(double i_Minutes)
     {
         DateTime at = DateTime.Now.AddMinutes(i_Minutes);

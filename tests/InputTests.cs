@@ -1,8 +1,18 @@
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class InputTests : GameTest
 {
+    /// <summary>A finger down and up, as a phone reports it.</summary>
+    private static void touch(float i_X1, float i_Y1, float i_X2, float i_Y2)
+    {
+        UnityPlayer.SetTouch(new Vector2(i_X1, i_Y1), TouchPhase.Began);
+        UnityPlayer.Frame(k_Frame);
+        UnityPlayer.SetTouch(new Vector2(i_X2, i_Y2), TouchPhase.Ended);
+        UnityPlayer.Frame(k_Frame);
+    }
+
     [Fact]
     public void APressAndReleaseGiveATapOrTheirDiagonalButNotAtTheTop()
     {
@@ -16,8 +26,10 @@ public class InputTests : GameTest
         Swipe(500, 900, 300, 1100);
         Swipe(500, 900, 300, 700);
         Swipe(500, 1800, 300, 1600);
+        touch(500, 900, 500, 900);
+        touch(500, 900, 300, 700);
 
-        Assert.Equal(new[] { global::Swipe.None, global::Swipe.UpRight, global::Swipe.DownRight, global::Swipe.UpLeft, global::Swipe.DownLeft }, swipes);
+        Assert.Equal(new[] { global::Swipe.None, global::Swipe.UpRight, global::Swipe.DownRight, global::Swipe.UpLeft, global::Swipe.DownLeft, global::Swipe.None, global::Swipe.DownLeft }, swipes);
     }
 
     [Fact]

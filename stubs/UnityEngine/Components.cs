@@ -97,11 +97,6 @@ namespace UnityEngine
         {
             get { return GetComponentInParent<Rigidbody>(); }
         }
-
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
     }
 
     /// <summary>Its world box is its center and size scaled by the transform, without rotation.</summary>
@@ -110,7 +105,7 @@ namespace UnityEngine
         public Vector3 center = Vector3.zero;
         public Vector3 size = Vector3.one;
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {
@@ -125,12 +120,11 @@ namespace UnityEngine
     /// <summary>Keeps its box; 2D physics does not run.</summary>
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 offset;
         public Vector2 size = new Vector2(1, 1);
 
         public Bounds bounds
         {
-            get { return new Bounds(transform.position + (Vector3)offset, Vector3.Scale(transform.lossyScale, new Vector3(size.x, size.y, 0))); }
+            get { return new Bounds(transform.position, Vector3.Scale(transform.lossyScale, new Vector3(size.x, size.y, 0))); }
         }
     }
 
@@ -153,8 +147,7 @@ namespace UnityEngine
     {
         Force,
         Acceleration,
-        Impulse,
-        VelocityChange
+        Impulse
     }
 
     public class Rigidbody : Component
@@ -181,9 +174,6 @@ namespace UnityEngine
                     break;
                 case ForceMode.Impulse:
                     velocity += i_Force / mass;
-                    break;
-                default:
-                    velocity += i_Force;
                     break;
             }
         }

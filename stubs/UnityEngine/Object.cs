@@ -56,7 +56,7 @@ namespace UnityEngine
         }
 
         /// <summary>Destroys the object at the end of the frame.</summary>
-        public static void Destroy(Object i_Object, float i_Delay = 0.0f)
+        public static void Destroy(Object i_Object)
         {
             PlayerLoop.Destroy(i_Object);
         }
@@ -127,11 +127,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { return m_ActiveSelf && !m_Destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
-
-        public SceneManagement.Scene scene
-        {
-            get { return transform.root.gameObject.m_Scene; }
         }
 
         internal void MoveToScene(SceneManagement.Scene i_Scene)

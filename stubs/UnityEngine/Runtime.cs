@@ -27,13 +27,6 @@ namespace UnityEngine
             PlayerLoop.Frame(i_DeltaTime);
         }
 
-        public static void SetScreen(int i_Width, int i_Height, float i_Dpi)
-        {
-            Screen.width = i_Width;
-            Screen.height = i_Height;
-            Screen.dpi = i_Dpi;
-        }
-
         public static void SetMouseButton(Vector2 i_Position, bool i_Pressed)
         {
             Input.mousePosition = i_Position;
@@ -104,7 +97,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27,
         E = 101,
         G = 103,
@@ -114,10 +106,7 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
@@ -210,9 +199,10 @@ namespace UnityEngine
 
     public static class SystemInfo
     {
+        /// <summary>The same in every start on one machine: a hash of the machine's name.</summary>
         public static string deviceUniqueIdentifier
         {
-            get { return Environment.MachineName.GetHashCode().ToString("x8"); }
+            get { return Convert.ToHexString(System.Security.Cryptography.SHA1.HashData(System.Text.Encoding.UTF8.GetBytes(Environment.MachineName))).ToLowerInvariant(); }
         }
     }
 
@@ -295,11 +285,6 @@ namespace UnityEngine
         public static void SetString(string i_Key, string i_Value)
         {
             values[i_Key] = i_Value;
-        }
-
-        public static bool HasKey(string i_Key)
-        {
-            return values.ContainsKey(i_Key);
         }
 
         public static void Save()
