@@ -15,13 +15,11 @@ public static class Scenes
 
     /// <summary>
     /// The skins: a free one, one bought with diamonds, one unlocked by videos and a social one.
-    /// Every locked skin but the social one has videos to fall back on, since Skin.Select unlocks
-    /// a skin that has neither enough diamonds nor videos for free.
     /// </summary>
     public static readonly SkinData[] k_Skins =
     {
         new SkinData { SkinType = "Default" },
-        new SkinData { SkinType = "Ruby", Diamonds = 50, Videos = 5 },
+        new SkinData { SkinType = "Ruby", Diamonds = 50 },
         new SkinData { SkinType = "Star", Diamonds = 1000, Videos = 3 },
         new SkinData { SkinType = "Instagram", Diamonds = 1000, Url = "https://www.instagram.com/" }
     };

@@ -19,7 +19,7 @@ public class AlphaFader : MonoBehaviour
         {
             // DestinationAlpha is on a 0–255 scale, so 30 becomes about 0.118. The tint loops
             // forever, going there and back.
-            Renderer.material.DOColor(new Color(1, 1, 1, DestinationAlpha / 255), "_TintColor", Duration).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+            Renderer.material.DOColor(new Color(1, 1, 1, DestinationAlpha / 255), "_TintColor", Duration).SetLoops(-1, LoopType.Yoyo).SetEase(Ease);
         }
     }
 }

@@ -27,6 +27,7 @@ public class BallPlayer : MonoBehaviour
     public ParticleSystem Explosion;
 
     private float m_ZOffset;
+    private float m_OrginalJumpPower;
     private Vector3 m_Axis;
     public Vector3 PrevPosition;
     [SerializeField]
@@ -51,6 +52,7 @@ public class BallPlayer : MonoBehaviour
         }
         m_Axis = Axis1;
       m_ZOffset = transform.localPosition.z;
+      m_OrginalJumpPower = JumpPower;
     }
 
     protected void OnEnable()
@@ -106,7 +108,10 @@ public class BallPlayer : MonoBehaviour
         transform.rotation = Quaternion.identity;
         transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
         BoxCollider.enabled = true;
-        Explosion.gameObject.SetActive(false);
+        if (Explosion != null)
+        {
+          Explosion.gameObject.SetActive(false);
+        }
         IsJumpAllowed = false;
         m_IsMovementAllowed = true;
         m_PendingInput.Clear();
@@ -244,7 +249,7 @@ public class BallPlayer : MonoBehaviour
         m_PendingInput.Clear(); // don't allow movement input during ramp jump
         m_IsInputListeningAllowed = false;
         IsDoubleJump = true;
-        // Raises the arc only for the next Jump, which puts it back to 2.
+        // Raises the arc only for the next Jump, which puts it back to the configured power.
         JumpPower += 1.5f;
     }
 
@@ -287,7 +292,7 @@ public class BallPlayer : MonoBehaviour
         // Alternates the roll axis between hops.
         m_Axis = m_Axis == Axis1 ? Axis2 : Axis1;
         IsDoubleJump = false;
-        JumpPower = 2.0f;
+        JumpPower = m_OrginalJumpPower;
     }
 
     private void onJumpStart()

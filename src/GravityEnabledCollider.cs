@@ -7,8 +7,8 @@ public class GravityEnabledCollider : MonoBehaviour
 {
     private void OnTriggerEnter(Collider other)
     {
-        // Assumes every collider that enters carries a Rigidbody.
-        var i_Rigidbody = other.GetComponent<Rigidbody>();
+        // The body the collider is attached to, which may sit on a parent.
+        var i_Rigidbody = other.attachedRigidbody;
         i_Rigidbody.useGravity = true;
     }
 }

@@ -20,6 +20,6 @@ public class Lerper : MonoBehaviour
     {
 	      transform.localPosition = Vector3.Lerp(m_OrginalLocalPosition + PointA, 
                                              m_OrginalLocalPosition - PointB, 
-                                             Mathf.PingPong(Time.time, Speed));
+                                             Mathf.PingPong(Time.time, Speed) / Speed);
 	  }
 }

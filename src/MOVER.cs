@@ -29,7 +29,7 @@ public class MOVER : MonoBehaviour
             Debug.LogError("x==2");
         }
         startTime = Time.time;
-        journeyLength = Vector3.Distance(startMarker.position, endMarker.position);
+        journeyLength = Vector3.Distance(startMarker.position, endMarker.position - Vector3.right);
     }
 
     void Update()

@@ -58,6 +58,7 @@ public class MessageBoxFactory : Singleton<MessageBoxFactory>
     public void ShowInfoMessageBox(string i_InfoMsg)
     {
         ShowCanvas(true);
+        InfoMessageBox.SetButtonsActive(true, true);
         InfoMessageBox.Show(i_InfoMsg);
     }
 
@@ -108,6 +109,7 @@ public class MessageBoxFactory : Singleton<MessageBoxFactory>
     {
         Singleton<GameManager>.Instance.LogEvent("MessageMustCompleteLevel", "LastCompletedLevel", Singleton<DataManager>.Instance.GameData.LastCompletedLevel.LevelID.ToString(), 0);
         ShowCanvas(true);
+        InfoMessageBox.SetButtonsActive(true, true);
         InfoMessageBox.Show(string.Format("Must complete level {0}", i_Level));
     }
 

@@ -9,6 +9,11 @@ public class Pulse : MonoBehaviour
     private Vector3 m_OrginalScale = new Vector3(1, 1, 1);
 
 
+    void Awake()
+    {
+        m_OrginalScale = transform.localScale;
+    }
+
     void OnEnable()
     {
         // Reset first so each enable pulses from the original scale.

@@ -105,7 +105,7 @@ public class Skin :MonoBehaviour
 
                 SocialManager.Instance.UnlockSocial();
             }
-            else if (SkinData.Diamonds <= DataManager.Instance.GameData.Diamonds)
+            else if (SkinData.Diamonds > 0 && SkinData.Diamonds <= DataManager.Instance.GameData.Diamonds)
             {
                 GameManager.Instance.UpdateDiamonds(-SkinData.Diamonds);
 
@@ -153,7 +153,7 @@ public class Skin :MonoBehaviour
                 );
 
             }
-            else
+            else if (SkinData.Diamonds == 0)
             {
                 Unlock();
 

@@ -153,11 +153,11 @@ public class SkinsManager : Singleton<SkinsManager>
         }
 
         // Set focused skin.
-        var focusedSkinNormalizePosition = ((float)selectedSkin.transform.GetSiblingIndex() / (float)SkinSelectionContainer.transform.childCount);
+        var focusedSkinNormalizePosition = selectedSkin == null ? 0 : ((float)selectedSkin.transform.GetSiblingIndex() / (float)SkinSelectionContainer.transform.childCount);
 
         SkinsSelection.SetActive(true);
-        // Sibling index over child count: for example, index 3 of 10 children scrolls to 0.3. This
-        // is null when no skin matches the saved selection and no focus skin is given.
+        // Sibling index over child count: for example, index 3 of 10 children scrolls to 0.3. With
+        // no focus skin and no skin matching the saved selection, it scrolls to the start.
         SkinSelectionScrollRect.horizontalNormalizedPosition = focusedSkinNormalizePosition;
 
         for (int i = 0; i < MyTween.Length; i++)

@@ -36,6 +36,7 @@ public class SplashLoader : MonoBehaviour
 
             yield return null;
         }        
+        CurrentAudioListener.enabled = false;
 	}
 
     void Update()
@@ -60,7 +61,10 @@ public class SplashLoader : MonoBehaviour
                     CanvasGroup.alpha -= (1 / (Duration * 0.5f)) * Time.deltaTime;
 
                     if (CanvasGroup.alpha <= 0)
+                    {
                         SceneManager.UnloadSceneAsync(k_SceneLoaderName);
+                        enabled = false;
+                    }
                 }
                 
             }

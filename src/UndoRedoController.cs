@@ -80,7 +80,7 @@ public class Record : MonoBehaviour
                     if (t.GetComponent<Rigidbody>() != null)
                     {
                         // Physics is turned off so the restored pose is not undone by the
-                        // simulation, and nothing here turns it back on.
+                        // simulation, and turned back on once the rewind is done.
                         t.GetComponent<Rigidbody>().useGravity = false;
                         t.GetComponent<Rigidbody>().isKinematic = true;
                     }
@@ -95,7 +95,13 @@ public class Record : MonoBehaviour
                 }
                 else
                 {
-                    // When the list is empty, recording stops until the next input arrives.
+                    // When the list is empty, physics resumes and recording stops until the next
+                    // input arrives.
+                    foreach (var body in GetComponentsInChildren<Rigidbody>())
+                    {
+                        body.useGravity = true;
+                        body.isKinematic = false;
+                    }
                     RecordedTransforms.Clear();
                     activeTransform = false;
                 }

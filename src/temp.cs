@@ -26,9 +26,8 @@ public class temp : MonoBehaviour
         // The top-left corner of the paddle bounds, where z is forced to 0.
         var point = new Vector3(Paddle.bounds.min.x, Paddle.bounds.max.y, 0);
         Debug.DrawLine(point, point + Vector3.right * 2, Color.blue, 50f);
-        // The second argument of Ray is a direction, so this ray points along the point plus two
-        // units right, not along the drawn line.
-        topPaddleLine = new Ray(point, point + Vector3.right * 2);
+        // The ray runs right along the drawn line, the paddle's top edge.
+        topPaddleLine = new Ray(point, Vector3.right);
     }
 
     void OnCollisionEnter2D(Collision2D coll)

@@ -58,6 +58,7 @@ public class DialogsTests : GameTest
 
         Factory.ShowInfoMessageBox("Hello");
         Assert.Equal("Hello", info.Text.text);
+        Assert.True(info.Yes.gameObject.activeSelf);
         Factory.ShowMustCompleteLevelMessageBox(3);
         Assert.Equal("Must complete level 3", info.Text.text);
         Factory.ShowGiftMessageBox("ignored");

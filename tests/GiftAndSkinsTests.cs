@@ -64,10 +64,14 @@ public class GiftAndSkinsTests : GameTest
     {
         StartGame();
         SkinsManager skins = SkinsManager.Instance;
+        Data.SelectedSkin = "Gone";
         Click("Canvas/SkinSelect/Default");
         Assert.True(skins.SkinsSelection.activeSelf);
-        GameManager.Instance.UpdateDiamonds(60);
+        Assert.Equal(0, skins.SkinSelectionScrollRect.horizontalNormalizedPosition);
         Wait(1);
+        Click(k_Skins + "Ruby");
+        Assert.True(Data.SkinsDic["Ruby"].IsLocked);
+        GameManager.Instance.UpdateDiamonds(60);
         Click(k_Skins + "Ruby");
         Assert.Equal(10, Data.Diamonds);
         Assert.Equal("Ruby", Data.SelectedSkin);
@@ -105,6 +109,7 @@ public class GiftAndSkinsTests : GameTest
         Assert.Equal("3", videos.text);
         Assert.False(selection.activeSelf);
 
+        SkinsManager.Instance.SkinsDic["Star"].SkinData.Diamonds = 0;
         Click(k_Skins + "Star");
         Assert.Equal("2", videos.text);
         Assert.Equal("Reward Complete\nVideos left: 2", Find(k_Boxes + "InfoMessageBox/Text").GetComponent<Text>().text);

@@ -45,7 +45,7 @@ public class HelpersTests : GameTest
             jumper = Make("Jumper", 0, 0, typeof(jump));
             MOVER move = Make("Mover", 0, 0, typeof(MOVER)).GetComponent<MOVER>();
             move.startMarker = Make("Start", 0, 0).transform;
-            move.endMarker = Make("End", 2, 0).transform;
+            move.endMarker = Make("End", 3, 0).transform;
             mover = move.gameObject;
             paddle = Make("Paddle", 1, 2, typeof(BoxCollider2D), typeof(temp)).GetComponent<temp>();
             paddle.Paddle = paddle.GetComponent<BoxCollider2D>();
@@ -68,11 +68,11 @@ public class HelpersTests : GameTest
         Assert.True(ball.useGravity);
         Assert.Equal(Color.blue, zone.sharedMaterial.color);
         Assert.Equal(Color.white, mat.color);
-        Assert.InRange(mover.transform.position.x, 0.4f, 0.6f);
+        Assert.InRange(mover.transform.position.x, 0.9f, 1.1f);
 
         Wait(1);
         Assert.Equal("(2.50, 1.50, -4.50)", jumper.transform.position.ToString());
-        Assert.Equal("(1.00, 0.00, 0.00)", mover.transform.position.ToString());
+        Assert.Equal("(2.00, 0.00, 0.00)", mover.transform.position.ToString());
     }
 
     [Fact]
@@ -106,6 +106,8 @@ public class HelpersTests : GameTest
         Assert.Equal(Vector3.up, record.childs[0].localPosition);
         Wait(0.1f);
         Assert.Empty(record.RecordedTransforms);
+        Assert.False(record.GetComponent<Rigidbody>().isKinematic);
+        Assert.True(record.GetComponent<Rigidbody>().useGravity);
     }
 
     [Fact]

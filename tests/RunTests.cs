@@ -226,6 +226,11 @@ public class RunTests : GameTest
         Assert.Equal(Vector3.one, ball.transform.localScale);
         Assert.True(ball.BoxCollider.enabled);
         Assert.False(ball.Explosion.gameObject.activeSelf);
+
+        ball.Explosion = null;
+        ball.KillPlayer();
+        ball.ResetPlayer();
+        Assert.True(ball.BoxCollider.enabled);
     }
 
     [Fact]

@@ -21,8 +21,10 @@ public class SceneryTests : GameTest
         Assert.Equal(skyPosition, sky.position);
 
         Vector3 cloud = Find("Cloud").transform.position;
+        Find("Cloud").GetComponent<Lerper>().Speed = 3;
         Wait(0.5f);
         Assert.NotEqual(cloud, Find("Cloud").transform.position);
+        Assert.InRange(Find("Cloud").transform.position.x, -4.5f, -1.5f);
 
         float pulse = Find("Canvas/Gift/Pulse").transform.localScale.x;
         Assert.InRange(pulse, 1.01f, 1.25f);
