@@ -15,10 +15,10 @@ public class InspectorButtonAttribute : PropertyAttribute
     /// </summary>
     private float _buttonWidth = kDefaultButtonWidth;
 
-    public InspectorButtonAttribute(string MethodName, Type xx)
+    public InspectorButtonAttribute(string MethodName, Type i_Type)
     {
         this.MethodName = MethodName;
-        type = xx;
+        type = i_Type;
     }
 
     public float ButtonWidth

@@ -213,18 +213,18 @@ public class PlatformManager : Singleton<PlatformManager>
     {
         // Index plus 2 plus 3, modulo the count, picks five places after i_PrevPlatform; an
         // unknown platform falls back to 3 modulo the count.
-        int i = 2; int g = 0;
+        int i = 2; int prevIndex = 0;
         foreach (Platform platform in Platforms)
         {
             if (platform == i_PrevPlatform)
             {
-                g = i;
+                prevIndex = i;
             }
             i++;
         }
 
-        int j = (g + 3) % Platforms.Length;
+        int nextIndex = (prevIndex + 3) % Platforms.Length;
 
-        return Platforms[j];
+        return Platforms[nextIndex];
     }
 }

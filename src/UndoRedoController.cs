@@ -11,12 +11,12 @@ public struct RecordObject
     public Quaternion Rotation;
     public Vector3 Scale;
 
-    public RecordObject(Transform t, Vector3 x, Quaternion y, Vector3 z)
+    public RecordObject(Transform i_Transform, Vector3 i_Position, Quaternion i_Rotation, Vector3 i_Scale)
     {
-        Transform = t;
-        Position = x;
-        Rotation = y;
-        Scale = z;
+        Transform = i_Transform;
+        Position = i_Position;
+        Rotation = i_Rotation;
+        Scale = i_Scale;
     }
 }
 /// <summary>
@@ -27,7 +27,7 @@ public class Record : MonoBehaviour
 {
     public Transform[] childs;
     private bool isRewind = false;
-    private bool activeTransform;
+    private bool isActive;
     public List<RecordObject> RecordedTransforms = new List<RecordObject>();
 
     private void OnEnable()
@@ -43,7 +43,7 @@ public class Record : MonoBehaviour
     private void OnInputReceived(Enums.eDirection i_CubeDirection)
     {
         isRewind = false;
-        activeTransform = true;
+        isActive = true;
 
         record();
     }
@@ -64,7 +64,7 @@ public class Record : MonoBehaviour
 
     void Update()
     {
-        if (activeTransform)
+        if (isActive)
         {
             // While recording, one block is added every frame, so memory grows until a rewind
             // empties the list.
@@ -103,7 +103,7 @@ public class Record : MonoBehaviour
                         body.isKinematic = false;
                     }
                     RecordedTransforms.Clear();
-                    activeTransform = false;
+                    isActive = false;
                 }
             }
         }
@@ -113,7 +113,7 @@ public class Record : MonoBehaviour
             Debug.LogError(RecordedTransforms.Count);
             // This takes effect on the next frame, after this frame's record call has already run.
             isRewind = true;
-            activeTransform = true;
+            isActive = true;
         }
     }
 }
