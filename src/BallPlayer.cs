@@ -190,7 +190,7 @@ public class BallPlayer : MonoBehaviour
               break;
 
             default:
-              break; ;
+              break;
         }
     }
 
@@ -326,14 +326,10 @@ public class BallPlayer : MonoBehaviour
     /// </summary>
     public GameObject GetSkin(string i_SkinType)
     {
-        GameObject skin = null;
-
         for (int i = 0; i < Skins.Length; i++)
         {
           if (Skins[i] != null)
           {
-              skin = Skins[i];
-
               if (Skins[i].name.Equals(i_SkinType))
               {
                   return Skins[i];

@@ -218,21 +218,18 @@ public class GameData
     /// </summary>
     public bool IsLevelComplete( int i_LevelID )
     {
-        Dictionary<int, GameLevelData> d = LevelsDataDicID;
-        bool value = d.ContainsKey( i_LevelID ) ? d[ i_LevelID ].CompletionTime > 0 : true;
-        return value;
+        Dictionary<int, GameLevelData> levelsDataDicID = LevelsDataDicID;
+        return levelsDataDicID.ContainsKey( i_LevelID ) ? levelsDataDicID[ i_LevelID ].CompletionTime > 0 : true;
     }
 
     public bool IsLevelComplete( string i_UniqueLevelID )
     {
-        bool value = LevelsDataDic.ContainsKey( i_UniqueLevelID ) ? LevelsDataDic[ i_UniqueLevelID ].CompletionTime > 0 : true;
-        return value;
+        return LevelsDataDic.ContainsKey( i_UniqueLevelID ) ? LevelsDataDic[ i_UniqueLevelID ].CompletionTime > 0 : true;
     }
 
     public int GetLevelID( string i_UniqueLevelID )
     {
-        int value = LevelsDataDic.ContainsKey( i_UniqueLevelID ) ? LevelsDataDic[ i_UniqueLevelID ].LevelID : -1;
-        return value;
+        return LevelsDataDic.ContainsKey( i_UniqueLevelID ) ? LevelsDataDic[ i_UniqueLevelID ].LevelID : -1;
     }
 
     /// <summary>
@@ -240,8 +237,7 @@ public class GameData
     /// </summary>
     public GameLevelData GetGameLevelData( string i_UniqueLevelID )
     {
-        GameLevelData data = LevelsDataDic.ContainsKey( i_UniqueLevelID ) ? LevelsDataDic[ i_UniqueLevelID ] : null;
-        return data;
+        return LevelsDataDic.ContainsKey( i_UniqueLevelID ) ? LevelsDataDic[ i_UniqueLevelID ] : null;
     }
 
     public void SetGameLevelData( GameLevelData i_GameLevelData )

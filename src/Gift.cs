@@ -91,7 +91,7 @@ public class Gift : MonoBehaviour
                 Singleton<MessageBoxFactory>.Instance.ShowGiftMessageBox(null, () =>
                 {
                     Singleton<GameManager>.Instance.LogEvent("Gift", "GrantGiftNow_Start", (Singleton<DataManager>.Instance.GameData.GiftTime - DateTime.Now).TotalMinutes.ToString(), 0);
-                    Singleton<AdsManager>.Instance.Video.ShowReward(new Action<string>(i_MediationAdapterClassName =>
+                    Singleton<AdsManager>.Instance.Video.ShowReward(i_MediationAdapterClassName =>
                                                                                        {
                                                                                            Singleton<GameManager>.Instance.LogEvent("Gift", "GrantGiftNow_Finished", (Singleton<DataManager>.Instance.GameData.GiftTime - DateTime.Now).TotalMinutes.ToString(), 0);
                                                                                            // Forcing the flag before the recursive call makes
@@ -99,7 +99,7 @@ public class Gift : MonoBehaviour
                                                                                            // timer.
                                                                                            IsGiftEnabled = true;
                                                                                            GrantGift();
-                                                                                       }), null);
+                                                                                       }, null);
                 }, null);
             }
             else

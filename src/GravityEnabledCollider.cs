@@ -8,7 +8,6 @@ public class GravityEnabledCollider : MonoBehaviour
     private void OnTriggerEnter(Collider other)
     {
         // The body the collider is attached to, which may sit on a parent.
-        var i_Rigidbody = other.attachedRigidbody;
-        i_Rigidbody.useGravity = true;
+        other.attachedRigidbody.useGravity = true;
     }
 }

@@ -10,12 +10,12 @@ public class PlayerLanded : MonoBehaviour
     void Awake()
     {
         // Starts hidden until the first landing.
-        transform. transform.localScale = Vector3.zero;
+        transform.localScale = Vector3.zero;
     }
 
     public void OnPlayerLanded()
     {
-        transform.transform.localScale = Vector3.zero;
+        transform.localScale = Vector3.zero;
         
         // Two yoyo loops grow to ScaleSize and then shrink back to zero, so one landing lasts 2 *
         // Duration.

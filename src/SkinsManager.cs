@@ -153,7 +153,7 @@ public class SkinsManager : Singleton<SkinsManager>
         }
 
         // Set focused skin.
-        var focusedSkinNormalizePosition = selectedSkin == null ? 0 : ((float)selectedSkin.transform.GetSiblingIndex() / (float)SkinSelectionContainer.transform.childCount);
+        var focusedSkinNormalizePosition = selectedSkin == null ? 0 : ((float)selectedSkin.transform.GetSiblingIndex() / SkinSelectionContainer.transform.childCount);
 
         SkinsSelection.SetActive(true);
         // Sibling index over child count: for example, index 3 of 10 children scrolls to 0.3. With

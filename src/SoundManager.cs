@@ -45,7 +45,7 @@ public class SoundManager : Singleton<SoundManager>
         MusicSource.Play();
         
         // A saved value of 1 means muted, and a missing key reads as 0, which means sound on.
-        bool mute = PlayerPrefs.GetInt("IsMute",0) == 1 ? true : false;
+        bool mute = PlayerPrefs.GetInt("IsMute",0) == 1;
         
         // SetMute stores the music mute state from before this call so that RevertMute can restore
         // it.
