@@ -14,7 +14,7 @@ public class CameraAdjuster : MonoBehaviour
 
 		protected void OnTriggerEnter(Collider i_Player)
     {
-      if (i_Player.tag.Equals("Player"))
+      if (i_Player.tag.Equals(Constants.k_PlayerTag))
       {         
           if (IsSlowDown)
           {

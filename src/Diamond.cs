@@ -40,7 +40,7 @@ public class Diamond : Spawn
     /// </summary>
     protected void OnTriggerEnter(Collider i_Other)
     {
-        if (i_Other.tag.Equals("Player"))
+        if (i_Other.tag.Equals(Constants.k_PlayerTag))
         {
             Singleton<SoundManager>.Instance.PlayDiamondSound();
             BoxCollider.enabled = false;

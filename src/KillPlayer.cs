@@ -9,7 +9,7 @@ public class KillPlayer : MonoBehaviour
     /// </summary>
     protected void OnTriggerEnter(Collider i_Other)
     {
-        if (i_Other.tag.Equals("Player"))
+        if (i_Other.tag.Equals(Constants.k_PlayerTag))
         {
             BallPlayer ballPlayer = i_Other.GetComponentInParent<BallPlayer>();
 

@@ -18,7 +18,7 @@ public class Ramp : Spawn
 
     protected void OnTriggerEnter(Collider i_Other)
     {
-        if (i_Other.tag.Equals("Player"))
+        if (i_Other.tag.Equals(Constants.k_PlayerTag))
         {
             Singleton<SoundManager>.Instance.PlayTriggerClickSound();
             // The ramp rises to a local height of 0.5 as feedback; Reset does not put it back.

@@ -23,7 +23,7 @@ public class SetPlayerParentCollider : MonoBehaviour
     protected void OnTriggerEnter(Collider i_Player)
     {
         // Only colliders tagged Player attach to this platform.
-        if (i_Player.tag.Equals("Player"))
+        if (i_Player.tag.Equals(Constants.k_PlayerTag))
         {
             Player = i_Player.GetComponentInParent<BallPlayer>();
             Player.Monitor = this;
