@@ -108,9 +108,7 @@ public class MessageBoxFactory : Singleton<MessageBoxFactory>
     public void ShowMustCompleteLevelMessageBox(int i_Level)
     {
         Singleton<GameManager>.Instance.LogEvent("MessageMustCompleteLevel", "LastCompletedLevel", Singleton<DataManager>.Instance.GameData.LastCompletedLevel.LevelID.ToString(), 0);
-        ShowCanvas(true);
-        InfoMessageBox.SetButtonsActive(true, true);
-        InfoMessageBox.Show(string.Format("Must complete level {0}", i_Level));
+        ShowInfoMessageBox(string.Format("Must complete level {0}", i_Level));
     }
 
     public void ShowRateMessageBox(string i_Text = null, Action i_OnClose = null, Action i_Yes = null, Action i_No = null)
