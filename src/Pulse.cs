@@ -6,7 +6,7 @@ public class Pulse : MonoBehaviour
     public float ScaleMultiplier = 1.25f;
     public float TimeToMaxSize = 2;
     public Ease EaseMode = Ease.Linear;
-    private Vector3 m_OrginalScale = new Vector3(1, 1, 1);
+    private Vector3 m_OrginalScale;
 
 
     void Awake()
